@@ -123,8 +123,8 @@ namespace GameUI.States
 		void OnClickSeeOther ()
 		{
 			if (active) {
-				// Always opens the Android URL; seeOtherGamesURLiOS is not read here.
-				Application.OpenURL(seeOtherGamesURLAndroid);
+				// Opens the iOS URL on iOS and the Android one elsewhere.
+				Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? seeOtherGamesURLiOS : seeOtherGamesURLAndroid);
 				MonoBehaviourSingleton<Gameplay.DuckHunterStats>.get.SeeOtherGamesClicked ();
 			}
 		}

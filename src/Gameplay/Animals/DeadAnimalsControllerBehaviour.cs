@@ -56,7 +56,7 @@ namespace Gameplay.Animals
 		}
 
 		/// <summary>
-		/// Despawns every corpse but leaves both lists filled.
+		/// Despawns every corpse and empties both lists, so none is landed or despawned again.
 		/// </summary>
 		public void DespawnAll ()
 		{
@@ -67,6 +67,9 @@ namespace Gameplay.Animals
 			foreach (var deadAnimal in deadAnimals) {
 				deadAnimal.Despawn ();
 			}
+
+			fallingAnimals.Clear ();
+			deadAnimals.Clear ();
 		}
 
 		void Awake ()

@@ -1,0 +1,4 @@
+public class DeveloperModeBehaviour : MonoBehaviourSingleton<DeveloperModeBehaviour>
+{
+	public bool isDeveloper;
+}
