@@ -4,8 +4,7 @@ using Gameplay;
 using GameUI.States;
 using UnityEngine;
 
-// Plays the engine's part: builds the scene, runs the frame loop and takes one typed command a
-// line until the input ends. Every command but wait runs one frame after it.
+// Plays the engine's part: builds the scene, runs the frame loop and takes typed commands.
 public static class Program
 {
 	const string USAGE = "commands: wait SECONDS | click NAME | key escape | spawn duck|angry|powerup | shoot duck|angry|powerup";

@@ -9,7 +9,6 @@ namespace Heyzap
 	// One ad format; each derived class keeps its own state.
 	public class HZAdFormat<T>
 	{
-		// Set only by a test's own call.
 		public static bool available;
 		static AdDisplayListener listener;
 
