@@ -73,6 +73,8 @@ public class ScreenTests : SceneTest
 			Assert.Single (locations, location => location.activeSelf);
 			Assert.Equal (0, Gameplay.SessionInfo.animalsOnScreen);
 			Assert.True (Get<Gameplay.Player.PlayerBehaviour> ().isAlive);
+			Engine.Run (2);
+			Assert.DoesNotContain ("title.screen", Printed);
 			Get<StateMachine> ().ChangeStateTo ("Title Screen");
 			Engine.Frame ();
 		}

@@ -41,15 +41,19 @@ namespace GameUI.States
 
 		void ShowWindow()
 		{
-			windowAnimatorToShowOnStart.SetTrigger("Show");
+			if (active) {
+				windowAnimatorToShowOnStart.SetTrigger("Show");
 
-			// The ad is delayed a further 0.6625 s after the window's "Show" trigger.
-			MonoBehaviourSingleton<RealtimeDelayDelegator>.get.Plan(0.6625f, ShowAd);
+				// The ad is delayed a further 0.6625 s after the window's "Show" trigger.
+				MonoBehaviourSingleton<RealtimeDelayDelegator>.get.Plan(0.6625f, ShowAd);
+			}
 		}
 
 		void ShowAd()
 		{
-			HeyzapHelper.TryToShowAdOnState("title.screen");
+			if (active) {
+				HeyzapHelper.TryToShowAdOnState("title.screen");
+			}
 		}
 
 		/// <summary>

@@ -142,7 +142,7 @@ namespace Gameplay.Animals
 		{
 			yield return new WaitForSeconds (duration);
 
-			if (animator != null) {
+			if (animator != null && deadAnimals.Contains (animator.gameObject)) {
 				animator.enabled = false;
 			}
 		}
