@@ -35,7 +35,7 @@ namespace GameUI
 		{
 			Color color = vignetteImages [0].color;
 
-			Color newColor = new Color (color.r, vignetteImages [0].color.g, vignetteImages [0].color.b, value);
+			Color newColor = new Color (color.r, color.g, color.b, value);
 
 			foreach (var image in vignetteImages) {
 				image.color = newColor;
