@@ -60,12 +60,10 @@ namespace GameUI.States
 			bool waitedEnough = Time.realtimeSinceStartup
 				> startTime + MonoBehaviourSingleton<Gameplay.GlobalConfigurationBehaviour>.get.tooMuchTimeOnAdsDownload;
 
-			bool hasTeststring = false;
-
 			// Any one ready ad type is enough to leave. The change is queued, so this can enqueue
 			// "Title Screen" again on later frames until the queue is drained.
 			if (HZInterstitialAd.IsAvailable () || HZVideoAd.IsAvailable ()
-			    || waitedEnough || hasTeststring) {
+			    || waitedEnough) {
 				
 				MonoBehaviourSingleton<StateMachine>.get.ChangeStateTo ("Title Screen");
 			}
