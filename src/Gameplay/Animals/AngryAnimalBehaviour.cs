@@ -65,7 +65,7 @@ namespace Gameplay.Animals
 				if (timeScaleMultiplierInfo != null) {
 					float replacePower = timeScaleMultiplierInfo.currentReplacePower;
 
-					const float stayingOpacity = 0.6f;
+					const float stayingOpacity = GameUI.VignettingControllerBehaviour.OPACITY_NORMAL;
 					float differenceOpacityOfNormal = (1f - stayingOpacity);
 
 					MonoBehaviourSingleton<GameUI.VignettingControllerBehaviour>.get.SetOpacity (stayingOpacity + differenceOpacityOfNormal * replacePower);
