@@ -172,7 +172,7 @@ namespace Gameplay.Animals
 					this.transform.position,
 					MonoBehaviourSingleton<GlobalConfigurationBehaviour>.get.animalDieSoundLinearMaxDistance);
 				dieSoundConfig.CalculatePanStereoFromPosition (this.transform.position);
-				MonoBehaviourSingleton<global::Audio.SoundsManagerBehaviour>.get.PlaySound (dieSoundConfig);
+				MonoBehaviourSingleton<SoundsManagerBehaviour>.get.PlaySound (dieSoundConfig);
 			}
 	
 			MonoBehaviourSingleton<DeadAnimalsControllerBehaviour>.get.RegisterDeadAnimal (new DeadAnimalsControllerBehaviour.DeadAnimalInfo () {

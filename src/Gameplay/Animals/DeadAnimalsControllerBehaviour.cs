@@ -126,7 +126,7 @@ namespace Gameplay.Animals
 						i++;
 					}
 
-				} else if (MonoBehaviourSingleton<Player.PlayerBehaviour>.get.transform.position.y > base.transform.position.y) {
+				} else if (MonoBehaviourSingleton<Player.PlayerBehaviour>.get.transform.position.y > transform.position.y) {
 
 					// Used when no terrain lies below and the player is higher than this
 					// controller. The corpse is destroyed rather than despawned.
